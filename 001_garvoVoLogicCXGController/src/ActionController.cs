@@ -423,6 +423,18 @@ namespace garvoVo.Logic.CXG.Controller
             game.RoundDescription.ReplyType = ReplyType.Integer;
             messageManager.InteractionAdvanceScoringCube(game.Players[game.GetCurrentPlayer()].Id, actionstuff.Flowerpot, actionstuff.Amount);
         }
+        static void CompletePlacePieceAction(Game game, ICXGMessageManager messageManager, bool dofollowup)
+        {
+            ExecutePlacePieceAction(game.RoundDescription.ActionToComplete, game, messageManager, dofollowup);
+        }
+        static void CompleteRefillNurseryAction(Game game, ICXGMessageManager messageManager, bool dofollowup)
+        {
+            ExecuteRefillNurseryAction(game.RoundDescription.ActionToComplete, game, messageManager, dofollowup);
+        }
+        static void CompleteScoreFlowerbedAction(Game game, ICXGMessageManager messageManager, bool dofollowup)
+        {
+            ExecuteScoreFlowerbedAction(game.RoundDescription.ActionToComplete, game, messageManager, dofollowup);
+        }
         static void CompleteAwardBeehiveAction(Game game, ICXGMessageManager messageManager, bool dofollowup)
         {
             var action = (AwardBeehiveAction)game.RoundDescription.ActionToComplete;
@@ -1008,7 +1020,7 @@ namespace garvoVo.Logic.CXG.Controller
                 // reply. The player is then asked only for the index.
                 // CompleteRetractScoringCubeAction reads this value as Flowerpot.
                 game.RoundDescription.BooleanReply = possibletargets[0];
-                
+                action2.Flowerpot = possibletargets[0];
                 messageManager.InteractionRetractScoringCube(game.Players[game.GetCurrentPlayer()].Id, action2.Flowerpot, action2.Amount);
                 return;
 
@@ -1203,11 +1215,12 @@ namespace garvoVo.Logic.CXG.Controller
             {
                 game.RoundDescription.EnqueuedActions.Insert(0, action);
             }
-            // An accepted option inserted its wrapped action into the queue, and that entry is
-            // removed here. A declined option queued nothing.
+            // An accepted option inserted its wrapped action at the front of the queue, behind
+            // this action when it was put back, and that entry is removed here. A declined option
+            // queued nothing.
             if (action.accepted)
             {
-                game.RoundDescription.EnqueuedActions.RemoveAt(game.RoundDescription.EnqueuedActions.Count - 1);
+                game.RoundDescription.EnqueuedActions.RemoveAt(action.wasEnqueued ? 1 : 0);
             }
         }
 
@@ -1253,8 +1266,9 @@ namespace garvoVo.Logic.CXG.Controller
 
             Flowerbed flowerbed = game.AllFlowerbeds[game.Players[game.GetCurrentPlayer()].FlowerbedsIds[action.ChosenFlowerbedIndex]];
             game.Rambled = action.oldRambled;
-            // Placed is always cleared here, even for a bonus pot, which never set it.
-            game.Placed = false;
+            // A bonus pot never set Placed, so only the turn's own pot clears it.
+            if (!action.bonusPot)
+                game.Placed = false;
             var bb = new BB5x5(action.ChosenCoordinate);
             flowerbed.OccupiedBB = flowerbed.OccupiedBB ^ bb;
             flowerbed.PlacedFlowerpotsBB = flowerbed.PlacedFlowerpotsBB ^ bb;

@@ -1,0 +1,7 @@
+namespace garvoVo.BaseLogic.BaseModel
+{
+    public class MetaGameInfos
+    {
+        public bool GameEnded;
+    }
+}

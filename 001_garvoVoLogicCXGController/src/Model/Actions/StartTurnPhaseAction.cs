@@ -1,0 +1,10 @@
+namespace garvoVo.Logic.CXG.Model.Actions
+{
+    public class StartTurnPhaseAction : CXGActionBase
+    {
+        public StartTurnPhaseAction()
+        {
+            Type = ActionType.StartTurnPhase;
+        }
+    }
+}

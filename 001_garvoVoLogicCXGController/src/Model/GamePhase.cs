@@ -1,0 +1,11 @@
+namespace garvoVo.Logic.CXG.Model
+{
+    public enum GamePhase
+    {
+        StartTurnPhase,
+        RefillPhase,
+        PlantingPhase,
+        GardnerPhase,
+        ScoringPhase
+    }
+}

@@ -1,0 +1,7 @@
+namespace garvoVo.Logic.CXG.Model.Preconditions
+{
+    public enum PreconditionType
+    {
+        HasCat
+    }
+}
