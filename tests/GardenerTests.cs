@@ -12,7 +12,6 @@ namespace garvoVo.Tests
     {
         static void EndTurn(Game game, ICXGMessageManager messageManager)
         {
-            game.GamePhase = GamePhase.PlantingPhase;
             ActionController.CheckAndExecuteAction(new ContinueAction() { playerAction = true }, game, messageManager, true);
         }
 
