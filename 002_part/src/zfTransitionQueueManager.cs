@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// Plays the screen transitions one at a time, in the order they were asked for.
+/// Queues the screen transitions in the order they were asked for; the engine plays them.
 /// </summary>
 public class zfTransitionQueueManager : zfMonoBehaviourSingleton<zfTransitionQueueManager>
 {
