@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using garvoVo.BaseLogic.AI;
 using garvoVo.Logic.CXG.AI;
 using garvoVo.Logic.CXG.Controller;
@@ -107,6 +108,34 @@ namespace garvoVo.Tests
             ActionController.UndoRefillGardenPathAction(game, messageManager, (RefillGardenPathAction)played[2], false);
             ActionController.UndoScoreFlowerbedAction(game, messageManager, (ScoreFlowerbedAction)played[1]);
             ActionController.UndoPlacePieceAction(game, messageManager, (PlacePieceAction)played[0]);
+
+            Assert.Equal(before, State(game));
+        }
+
+        [Fact]
+        public void UndoingATurnEndIntoTheLastLapsRetreatInReverseReturnsTheGame()
+        {
+            var game = Planting();
+            game.Copy = true;
+            game.Placed = true;
+            game.Nursery.GardnerTurnPos = 5;
+            game.Nursery.GardnerPos = 3;
+            game.Nursery.GardnerCounter = 5;
+            AlmostFull(game, 3).PieceTuples.Add(new PieceCoordinateTuple() { PieceId = 12 });
+            game.Players.Values.Last().FlowerpotsScorers[0] = 4;
+            var messageManager = new AIMessageManager(game);
+            var before = State(game);
+
+            ActionController.CheckAndExecuteAction(new ContinueAction() { playerAction = true }, game, messageManager, true);
+            Go(game, () => Reply(game, messageManager, 0));
+            var played = game.PlayedActionList;
+            Assert.IsType<RefillPhaseAction>(played[4]);
+
+            ActionController.UndoRefillPhaseAction(game, messageManager, (RefillPhaseAction)played[4]);
+            ActionController.UndoRetractScoringCubeAction(game, messageManager, (RetractScoringCubeAction)played[3], false);
+            ActionController.UndoStartTurnPhaseAction(game, messageManager, (StartTurnPhaseAction)played[2]);
+            ActionController.UndoGardenerPhaseAction(game, messageManager, (GardenerPhaseAction)played[1]);
+            ActionController.UndoContinueAction(game, messageManager, (ContinueAction)played[0]);
 
             Assert.Equal(before, State(game));
         }

@@ -314,6 +314,8 @@ namespace garvoVo.Logic.CXG.Controller
             if (game.GamePhase != GamePhase.StartTurnPhase)
                 throw new Exception("Game is not in StartTurnPhase but in " + game.GamePhase);
 
+            action2.oldPlaced = game.Placed;
+
             Player player = game.Players[game.GetCurrentPlayer()];
 
             //Before we enter refill phase, we check if all scores are at max, if we do, we won't enter refill phase, because the gardner gets into the second withdrawal state.
@@ -1439,7 +1441,7 @@ namespace garvoVo.Logic.CXG.Controller
 
 
             game.GamePhase = GamePhase.StartTurnPhase;
-            game.Placed = false;
+            game.Placed = action.oldPlaced;
         }
 
         public static void UndoRefillPhaseAction(Game game, ICXGMessageManager messageManager, RefillPhaseAction action)
