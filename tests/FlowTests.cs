@@ -141,7 +141,7 @@ namespace garvoVo.Tests
         }
 
         [Fact]
-        public void UndoingABonusPotOrAnAcceptedOptionPutsBackOnlyWhatItChanged()
+        public void UndoingABonusPotAnAcceptedOptionOrAnAdvanceThatQueuedAPotAndACatPutsBackOnlyWhatItChanged()
         {
             var game = Planting();
             game.Placed = true;
@@ -161,6 +161,16 @@ namespace garvoVo.Tests
             game.RoundDescription.BooleanReply = true;
             ActionController.CompleteAction(game, messageManager, false);
             ActionController.UndoOptionalAction(game, messageManager, optional);
+            Assert.Equal(before, State(game));
+
+            Current(game).Cats = 2;
+            Current(game).PlantCoversScorers[1] = Current(game).PlantCoversScorers[2] = 1;
+            before = State(game);
+            var advance = new AdvanceScoringCubeAction() { Amount = 4 };
+            ActionController.CheckAndExecuteAction(advance, game, messageManager, false);
+            game.RoundDescription.IntegerReply = 0;
+            ActionController.CompleteAction(game, messageManager, false);
+            ActionController.UndoAdvanceScoringCubeAction(game, messageManager, advance, false);
             Assert.Equal(before, State(game));
         }
 

@@ -1098,11 +1098,6 @@ namespace garvoVo.Logic.CXG.Controller
                 // again next.
                 game.RoundDescription.EnqueuedActions.Insert(0, action);
             }
-            //flowerpot might be on top
-            if (game.RoundDescription.EnqueuedActions.Count > 0 && game.RoundDescription.EnqueuedActions.Last().Type == ActionType.PlaceFlowerpot)
-            {
-                game.RoundDescription.EnqueuedActions.RemoveAt(game.RoundDescription.EnqueuedActions.Count - 1);
-            }
             if (action.CatAwarded)
             {
                 // The cat earned by crossing the threshold is taken back. It is the same cat
@@ -1112,6 +1107,11 @@ namespace garvoVo.Logic.CXG.Controller
                 {
                     game.RoundDescription.EnqueuedActions.RemoveAt(game.RoundDescription.EnqueuedActions.Count - 1);
                 }
+            }
+            //flowerpot might be on top
+            if (game.RoundDescription.EnqueuedActions.Count > 0 && game.RoundDescription.EnqueuedActions.Last().Type == ActionType.PlaceFlowerpot)
+            {
+                game.RoundDescription.EnqueuedActions.RemoveAt(game.RoundDescription.EnqueuedActions.Count - 1);
             }
             if (game.RoundDescription.EnqueuedActions.Count > 0 && game.RoundDescription.EnqueuedActions.Last().Type == ActionType.AwardBeehive)
             {
