@@ -619,7 +619,7 @@ namespace garvoVo.Logic.CXG.Controller
                 throw new Exception("Player has no cats");
             }
             Flowerbed flowerbed = game.AllFlowerbeds[game.Players[game.GetCurrentPlayer()].FlowerbedsIds[action.ChosenFlowerbedIndex]];
-            if (FlowerbedController.CanPlayerSinglePiece(flowerbed, action.ChosenCoordinate) == false)
+            if (FlowerbedController.CanPlaceSinglePiece(flowerbed, action.ChosenCoordinate) == false)
             {
                 throw new Exception("Can't place the cat because the spot is already taken");
             }
@@ -686,7 +686,7 @@ namespace garvoVo.Logic.CXG.Controller
             if (action.ChosenFlowerbedIndex > 1 || action.ChosenFlowerbedIndex < 0)
                 throw new Exception("Flowerbedindex is too high");
             Flowerbed flowerbed = game.AllFlowerbeds[game.Players[game.GetCurrentPlayer()].FlowerbedsIds[action.ChosenFlowerbedIndex]];
-            if (FlowerbedController.CanPlayerSinglePiece(flowerbed, action.ChosenCoordinate) == false)
+            if (FlowerbedController.CanPlaceSinglePiece(flowerbed, action.ChosenCoordinate) == false)
             {
                 throw new Exception("Can't place the cat because the spot is already taken");
             }

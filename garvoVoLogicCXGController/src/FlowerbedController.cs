@@ -54,7 +54,7 @@ namespace garvoVo.Logic.CXG.Controller
         /// <summary>
         /// True when the cell is on the bed and free, so a pot or a cat can go there.
         /// </summary>
-        public static bool CanPlayerSinglePiece(Flowerbed flowerbed, Coordinate c)
+        public static bool CanPlaceSinglePiece(Flowerbed flowerbed, Coordinate c)
         {
             return IsOnFlowerbed(c) && (flowerbed.OccupiedBB.bb & new BB5x5(c).bb) == 0;
         }
