@@ -169,7 +169,7 @@ namespace garvoVo.Logic.CXG.Controller
             // The finishing player's id is captured before the current player changes, so the time
             // quota is settled for that player. The due time is then set for the new current
             // player.
-            Guid id = new Guid(game.GetCurrentPlayer().ToString());
+            Guid id = game.GetCurrentPlayer();
             game.SetCurrentPlayer(GameLogicController.GetNextPlayer(game, game.GetCurrentPlayer()));
             BaseLogic.BaseController.TurnTimeHelper.SetPlayerTimeQuota(game, id);
             BaseLogic.BaseController.TurnTimeHelper.SetPlayerDueTime(game, game.GetCurrentPlayer());
@@ -498,9 +498,7 @@ namespace garvoVo.Logic.CXG.Controller
         }
         static void ExecuteChoseFlowerbedToScoreAction(CXGActionBase action, Game game, ICXGMessageManager messageManager, bool dofollowup)
         {
-            var action2 = (ChoseFlowerbedToScoreAction)action;
-
-            game.RoundDescription.ActionToComplete = action2;
+            game.RoundDescription.ActionToComplete = action;
             game.RoundDescription.ReplyType = ReplyType.Integer;
             messageManager.InteractionChooseFlowerbedToScore(game.Players[game.GetCurrentPlayer()].Id);
 
@@ -595,9 +593,7 @@ namespace garvoVo.Logic.CXG.Controller
         }
         static void ExecuteOptionalAction(CXGActionBase action, Game game, ICXGMessageManager messageManager, bool dofollowup)
         {
-            var action2 = (OptionalAction)action;
-
-            game.RoundDescription.ActionToComplete = action2;
+            game.RoundDescription.ActionToComplete = action;
             game.RoundDescription.ReplyType = ReplyType.Boolean;
             messageManager.InteractionOptional(game.Players[game.GetCurrentPlayer()].Id);
         }
@@ -720,11 +716,9 @@ namespace garvoVo.Logic.CXG.Controller
         }
         static void ExecutePlaceFlowerpotAction(CXGActionBase action, Game game, ICXGMessageManager messageManager, bool dofollowup)
         {
-            var action2 = (PlaceFlowerpotAction)action;
-
             if (game.Players[game.GetCurrentPlayer()].HasFlowerbed())
             {
-                game.RoundDescription.ActionToComplete = action2;
+                game.RoundDescription.ActionToComplete = action;
                 game.RoundDescription.ReplyType = ReplyType.Coordinate;
                 messageManager.InteractionPlaceFlowerpot(game.Players[game.GetCurrentPlayer()].Id);
             }
@@ -733,7 +727,7 @@ namespace garvoVo.Logic.CXG.Controller
                 //don't think that this state should even happen....
                 if(dofollowup)
                 {
-                    DoFollowupAction(action2, game, messageManager, dofollowup);
+                    DoFollowupAction(action, game, messageManager, dofollowup);
                 }
             }
         }
