@@ -309,12 +309,12 @@ namespace garvoVo.Logic.CXG.Controller
         /// </summary>
         static void ExecuteStartTurnPhaseAction(CXGActionBase action, Game game, ICXGMessageManager messageManager, bool dofollowup)
         {
-            StartTurnPhaseAction action2 = (StartTurnPhaseAction)action;
+            StartTurnPhaseAction startturnaction = (StartTurnPhaseAction)action;
 
             if (game.GamePhase != GamePhase.StartTurnPhase)
                 throw new Exception("Game is not in StartTurnPhase but in " + game.GamePhase);
 
-            action2.oldPlaced = game.Placed;
+            startturnaction.oldPlaced = game.Placed;
 
             Player player = game.Players[game.GetCurrentPlayer()];
 
@@ -327,12 +327,12 @@ namespace garvoVo.Logic.CXG.Controller
                     //if all players are out of flowerbeds
                     if (GameLogicController.AllPlayersHaveNoFlowerbeds(game))
                     {
-                        game.PlayedActionList.Add(action2);
+                        game.PlayedActionList.Add(startturnaction);
                         GameLogicController.EndPhase(game, messageManager);
                         return;
                     }
                     game.GamePhase = GamePhase.PlantingPhase;
-                    game.PlayedActionList.Add(action2);
+                    game.PlayedActionList.Add(startturnaction);
                     // Setting Placed lets the ContinueAction treat this player's turn as done, so
                     // play moves on to the gardener phase.
                     game.Placed = true;
@@ -354,7 +354,7 @@ namespace garvoVo.Logic.CXG.Controller
             game.GamePhase = GamePhase.RefillPhase;
             game.RoundDescription.EnqueuedActions.Add(new RefillPhaseAction());
 
-            game.PlayedActionList.Add(action2);
+            game.PlayedActionList.Add(startturnaction);
             if (dofollowup)
             {
                 DoFollowupAction(action, game, messageManager, dofollowup);
@@ -368,7 +368,7 @@ namespace garvoVo.Logic.CXG.Controller
         /// </summary>
         static void ExecuteRefillPhaseAction(CXGActionBase action, Game game, ICXGMessageManager messageManager, bool dofollowup)
         {
-            RefillPhaseAction action2 = (RefillPhaseAction)action;
+            RefillPhaseAction refillphaseaction = (RefillPhaseAction)action;
             if (game.GamePhase != GamePhase.RefillPhase)
                 throw new Exception("Game is not in RefillPhase but in " + game.GamePhase);
 
@@ -376,8 +376,8 @@ namespace garvoVo.Logic.CXG.Controller
 
             // The flags are saved before being reset for the new turn so UndoRefillPhaseAction can
             // restore them.
-            action2.oldRambled = game.Rambled;
-            action2.oldPlaced = game.Placed;
+            refillphaseaction.oldRambled = game.Rambled;
+            refillphaseaction.oldPlaced = game.Placed;
             game.Rambled = false;
             game.Placed = false;
 
@@ -401,17 +401,17 @@ namespace garvoVo.Logic.CXG.Controller
                 }
                 game.GamePhase = GamePhase.PlantingPhase;
 
-                game.PlayedActionList.Add(action2);
+                game.PlayedActionList.Add(refillphaseaction);
                 messageManager.InteractionPlayerTurn(game.GetCurrentPlayer(),false);
                 return;
             }
 
 
 
-            game.PlayedActionList.Add(action2);
+            game.PlayedActionList.Add(refillphaseaction);
             if (dofollowup)
             {
-                DoFollowupAction(action2, game, messageManager, dofollowup);
+                DoFollowupAction(refillphaseaction, game, messageManager, dofollowup);
             }
         }
 
@@ -419,11 +419,11 @@ namespace garvoVo.Logic.CXG.Controller
 
         static void ExecuteAdvanceScoringCubeAction(CXGActionBase action, Game game, ICXGMessageManager messageManager, bool dofollowup)
         {
-            var actionstuff = (AdvanceScoringCubeAction)action;
+            var advanceaction = (AdvanceScoringCubeAction)action;
 
             game.RoundDescription.ActionToComplete = action;
             game.RoundDescription.ReplyType = ReplyType.Integer;
-            messageManager.InteractionAdvanceScoringCube(game.Players[game.GetCurrentPlayer()].Id, actionstuff.Flowerpot, actionstuff.Amount);
+            messageManager.InteractionAdvanceScoringCube(game.Players[game.GetCurrentPlayer()].Id, advanceaction.Flowerpot, advanceaction.Amount);
         }
         static void CompletePlacePieceAction(Game game, ICXGMessageManager messageManager, bool dofollowup)
         {
@@ -650,11 +650,11 @@ namespace garvoVo.Logic.CXG.Controller
         }
         static void ExecutePlaceCatAction(CXGActionBase action, Game game, ICXGMessageManager messageManager, bool dofollowup)
         {
-            var action2 = (PlaceCatAction)action;
+            var cataction = (PlaceCatAction)action;
 
             if (game.Players[game.GetCurrentPlayer()].HasFlowerbed())
             {
-                game.RoundDescription.ActionToComplete = action2;
+                game.RoundDescription.ActionToComplete = cataction;
                 game.RoundDescription.ReplyType = ReplyType.Coordinate;
                 messageManager.InteractionPlaceCat(game.Players[game.GetCurrentPlayer()].Id);
             }
@@ -662,12 +662,12 @@ namespace garvoVo.Logic.CXG.Controller
             {
                 // With no flowerbed, the cat cannot be placed and is simply spent. The -1 index
                 // tells the undo that no bed was touched.
-                action2.ChosenFlowerbedIndex = -1;
+                cataction.ChosenFlowerbedIndex = -1;
                 game.Players[game.GetCurrentPlayer()].Cats -= 1;
-                game.PlayedActionList.Add(action2);
+                game.PlayedActionList.Add(cataction);
                 if (dofollowup)
                 {
-                    DoFollowupAction(action2, game, messageManager, dofollowup);
+                    DoFollowupAction(cataction, game, messageManager, dofollowup);
                 }
             }
         }
@@ -750,49 +750,49 @@ namespace garvoVo.Logic.CXG.Controller
             }
 
 
-            PlacePieceAction action2 = (PlacePieceAction)action;
+            PlacePieceAction placeaction = (PlacePieceAction)action;
             if (game.Placed)
                 throw new Exception("Already placed this round");
             // Only pieces on the row at the gardener's current position may be taken.
-            if (NurseryController.GetPiecesFromCurrentGardnerPos(game.Nursery).Contains(action2.PieceId) == false)
+            if (NurseryController.GetPiecesFromCurrentGardnerPos(game.Nursery).Contains(placeaction.PieceId) == false)
                 throw new Exception("Cant place a piece you don't have access to");
 
 
-            Piece piece = game.AllPieces[action2.PieceId];
+            Piece piece = game.AllPieces[placeaction.PieceId];
             // The piece is reset first and then turned Orientation times, so the result does not
             // depend on any earlier rotation. For example, an Orientation of 3 gives three quarter
             // turns from the base position.
             PieceController.ResetOrientation(piece);
-            for (short i = 0; i < action2.Orientation; i++)
+            for (short i = 0; i < placeaction.Orientation; i++)
             {
                 PieceController.TurnClockwise(piece);
             }
-            if (action2.Flipped)
+            if (placeaction.Flipped)
             {
                 PieceController.Flip(piece);
             }
 
-            Flowerbed flowerbed = game.AllFlowerbeds[game.Players[game.GetCurrentPlayer()].FlowerbedsIds[action2.FlowerbedIndex]];
-            FlowerbedController.PlacePiece(flowerbed, piece, action2.StartCoordinate);
-            action2.RambledPrior = game.Rambled;
-            game.PlayedActionList.Add(action2);
+            Flowerbed flowerbed = game.AllFlowerbeds[game.Players[game.GetCurrentPlayer()].FlowerbedsIds[placeaction.FlowerbedIndex]];
+            FlowerbedController.PlacePiece(flowerbed, piece, placeaction.StartCoordinate);
+            placeaction.RambledPrior = game.Rambled;
+            game.PlayedActionList.Add(placeaction);
             game.Rambled = true;
 
             game.Placed = true;
             // -1 marks an empty nursery cell. The refill step fills exactly those cells.
-            game.Nursery.Pieces[action2.NurseryCoordinate.X, action2.NurseryCoordinate.Y] = -1;
+            game.Nursery.Pieces[placeaction.NurseryCoordinate.X, placeaction.NurseryCoordinate.Y] = -1;
             // The bed's pot and cover counts include the symbols printed on the tile, not only
             // separately placed pots.
             flowerbed.PlacedFlowerpotsCount += piece.Flowerpots;
             flowerbed.PlacedPlantCoversCount += piece.PlantCovers;
 
-            messageManager.DisplayPlaceFlowerTile(game.Players[game.GetCurrentPlayer()].Id, action2.PieceId, action2.Orientation,action2.Flipped, action2.StartCoordinate, action2.FlowerbedIndex);
+            messageManager.DisplayPlaceFlowerTile(game.Players[game.GetCurrentPlayer()].Id, placeaction.PieceId, placeaction.Orientation,placeaction.Flipped, placeaction.StartCoordinate, placeaction.FlowerbedIndex);
 
             if (FlowerbedController.CheckIfFlowerbedIsFilled(flowerbed))
             {
                 // The scoring action is appended at the end here, which is why
                 // UndoPlacePieceAction removes it from the end.
-                game.RoundDescription.EnqueuedActions.Add(new ScoreFlowerbedAction() { FlowerbedIndex = action2.FlowerbedIndex });
+                game.RoundDescription.EnqueuedActions.Add(new ScoreFlowerbedAction() { FlowerbedIndex = placeaction.FlowerbedIndex });
             }
             if (dofollowup)
             {
@@ -826,10 +826,10 @@ namespace garvoVo.Logic.CXG.Controller
         }
         static void ExecuteRambleAction(CXGActionBase action, Game game, ICXGMessageManager messageManager, bool dofollowup)
         {
-            var action2 = (RambleAction)action;
+            var rambleaction = (RambleAction)action;
 
-            action2.DidRamble = true;
-            game.PlayedActionList.Add(action2);
+            rambleaction.DidRamble = true;
+            game.PlayedActionList.Add(rambleaction);
 
             if (game.Rambled)
                 throw new Exception("Already rambled or placed a piece");
@@ -890,21 +890,21 @@ namespace garvoVo.Logic.CXG.Controller
         }
         static void ExecuteRefillGardenPathAction(CXGActionBase action, Game game, ICXGMessageManager messageManager, bool dofollowup)
         {
-            var action2 = (RefillGardenPathAction)action;
+            var refillaction = (RefillGardenPathAction)action;
 
-            List<int> pieces = FlowerbedController.GetPiecesToReturn(game.AllFlowerbeds[game.Players[game.GetCurrentPlayer()].FlowerbedsIds[action2.FlowerbedIndex]]);
-            game.RoundDescription.ActionToComplete = action2;
+            List<int> pieces = FlowerbedController.GetPiecesToReturn(game.AllFlowerbeds[game.Players[game.GetCurrentPlayer()].FlowerbedsIds[refillaction.FlowerbedIndex]]);
+            game.RoundDescription.ActionToComplete = refillaction;
             game.RoundDescription.ReplyType = ReplyType.IntegerArray;
-            messageManager.InteractionRefillGardenPath(game.Players[game.GetCurrentPlayer()].Id, pieces.ToArray(), action2.FlowerbedIndex);
+            messageManager.InteractionRefillGardenPath(game.Players[game.GetCurrentPlayer()].Id, pieces.ToArray(), refillaction.FlowerbedIndex);
 
         }
 
         static void ExecuteRefillNurseryAction(CXGActionBase action, Game game, ICXGMessageManager messageManager, bool dofollowup)
         {
-            var action2 = (RefillNurseryAction)action;
+            var refillaction = (RefillNurseryAction)action;
             List<Coordinate> coords = NurseryController.GetCoordinatesFromCurrentGardner(game.Nursery.GardnerPos);
             List<int> piecesp = new List<int>();
-            action2.PlacedPieces = new List<PieceCoordinateTuple>();
+            refillaction.PlacedPieces = new List<PieceCoordinateTuple>();
             //Gardnerpath can be empty, then we simply don't do anything
             for (int i = 0; i < coords.Count; i++)
             {
@@ -920,13 +920,13 @@ namespace garvoVo.Logic.CXG.Controller
 
                     //piece must be reset whenever it's placed in Nursery
                     PieceController.ResetOrientation(game.AllPieces[game.GardenPath[0]]);
-                    action2.PlacedPieces.Add(new PieceCoordinateTuple() { PieceId = game.GardenPath[0], Coordinate = new Coordinate() {X = coords[i].X, Y = coords[i].Y } });
+                    refillaction.PlacedPieces.Add(new PieceCoordinateTuple() { PieceId = game.GardenPath[0], Coordinate = new Coordinate() {X = coords[i].X, Y = coords[i].Y } });
                     game.GardenPath.RemoveAt(0);
                 }
             }
 
             game.PlayedActionList.Add(action);
-            messageManager.DisplayRefillNursery(coords, piecesp, action2.Ramble);
+            messageManager.DisplayRefillNursery(coords, piecesp, refillaction.Ramble);
             game.GamePhase = GamePhase.PlantingPhase;
             messageManager.InteractionPlayerTurn(game.GetCurrentPlayer(),false);
 
@@ -1000,7 +1000,7 @@ namespace garvoVo.Logic.CXG.Controller
         /// </summary>
         static void ExecuteRetractScoringCubeAction(CXGActionBase action, Game game, ICXGMessageManager messageManager, bool dofollowup)
         {
-            var action2 = (RetractScoringCubeAction)action;
+            var retractaction = (RetractScoringCubeAction)action;
 
 
             game.RoundDescription.ActionToComplete = action;
@@ -1016,8 +1016,8 @@ namespace garvoVo.Logic.CXG.Controller
                 // reply. The player is then asked only for the index.
                 // CompleteRetractScoringCubeAction reads this value as Flowerpot.
                 game.RoundDescription.BooleanReply = possibletargets[0];
-                action2.Flowerpot = possibletargets[0];
-                messageManager.InteractionRetractScoringCube(game.Players[game.GetCurrentPlayer()].Id, action2.Flowerpot, action2.Amount);
+                retractaction.Flowerpot = possibletargets[0];
+                messageManager.InteractionRetractScoringCube(game.Players[game.GetCurrentPlayer()].Id, retractaction.Flowerpot, retractaction.Amount);
                 return;
 
             }
@@ -1043,9 +1043,9 @@ namespace garvoVo.Logic.CXG.Controller
         /// </summary>
         static void ExecuteScoreFlowerbedAction(CXGActionBase action, Game game, ICXGMessageManager messageManager, bool dofollowup)
         {
-            var action2 = (ScoreFlowerbedAction)action;
-            game.PlayedActionList.Add(action2);
-            Flowerbed flowerbed = game.AllFlowerbeds[game.Players[game.GetCurrentPlayer()].FlowerbedsIds[action2.FlowerbedIndex]];
+            var scoreaction = (ScoreFlowerbedAction)action;
+            game.PlayedActionList.Add(scoreaction);
+            Flowerbed flowerbed = game.AllFlowerbeds[game.Players[game.GetCurrentPlayer()].FlowerbedsIds[scoreaction.FlowerbedIndex]];
 
             if (FlowerbedController.CheckIfFlowerbedIsFilled(flowerbed) == false)
             {
@@ -1061,10 +1061,10 @@ namespace garvoVo.Logic.CXG.Controller
             FlowerbedController.GetScores(flowerbed, ref fccount, ref pccount);
             // The garden path refill is put at the front so it runs before the scoring cube
             // advances appended below.
-            game.RoundDescription.EnqueuedActions.Insert(0, new RefillGardenPathAction() { FlowerbedIndex = action2.FlowerbedIndex });
+            game.RoundDescription.EnqueuedActions.Insert(0, new RefillGardenPathAction() { FlowerbedIndex = scoreaction.FlowerbedIndex });
             // FlowerbedIndexReply is preset so that completing the refill reads the index of the
             // bed just scored.
-            game.RoundDescription.FlowerbedIndexReply = action2.FlowerbedIndex;
+            game.RoundDescription.FlowerbedIndexReply = scoreaction.FlowerbedIndex;
 
 
             //only if the scorer  and the flowerbed contribute score and they are not allready maxed out
