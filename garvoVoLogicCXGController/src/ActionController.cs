@@ -38,10 +38,10 @@ namespace garvoVo.Logic.CXG.Controller
                     throw new Exception("Can't move a scorer that has already reached the top!");
                 // A cat is earned only when the cube crosses from 6 or below to 7 or above in a
                 // single move. For example, 5 + 3 = 8 earns a cat, but 7 + 2 = 9 does not.
-                var hasflowerbedsabove = action.OldScorerLevel < 7  && game.Players[game.GetCurrentPlayer()].HasFlowerbed();
+                var belowcatthreshold = action.OldScorerLevel < 7  && game.Players[game.GetCurrentPlayer()].HasFlowerbed();
                 // Leaving 0 is the only moment the "all three tracks above zero" bonus can newly
                 // become true. The check below therefore runs only for a cube that started at 0.
-                var zerofail = action.OldScorerLevel == 0 && game.Players[game.GetCurrentPlayer()].HasFlowerbed();
+                var startedatzero = action.OldScorerLevel == 0 && game.Players[game.GetCurrentPlayer()].HasFlowerbed();
                 int newval=action.OldScorerLevel + action.Amount;
                 // The track tops out at 16, and the surplus is dropped. For example, 14 + 5 is
                 // stored as 16 and reported as an advance of 2. The first cube to reach the top
@@ -60,7 +60,7 @@ namespace garvoVo.Logic.CXG.Controller
                 // Amount.
                 messageManager.DisplayAdvanceScoringCube(game.Players[game.GetCurrentPlayer()].Id, true, action.ChosenIndex, newval - action.OldScorerLevel);
 
-                if (zerofail)
+                if (startedatzero)
                 {
                     bool allgreater = true;
                     //Check if all scorers are above zero, thus a bonus flowerpot can be awarded
@@ -83,7 +83,7 @@ namespace garvoVo.Logic.CXG.Controller
 
 
                 //cat
-                if (hasflowerbedsabove && newval > 6 && game.Players[game.GetCurrentPlayer()].HasFlowerbed())
+                if (belowcatthreshold && newval > 6 && game.Players[game.GetCurrentPlayer()].HasFlowerbed())
                 {
                     game.Players[game.GetCurrentPlayer()].Cats++;
                     game.Players[game.GetCurrentPlayer()].Stats.GatheredCats++;
@@ -102,8 +102,8 @@ namespace garvoVo.Logic.CXG.Controller
                     throw new Exception("Can't move a scorer that has already reached the top!");
                 // The plant cover track has the same crossing rule, with a threshold of 4. For
                 // example, 2 + 2 = 4 earns a cat, but 4 + 1 = 5 does not.
-                var hasflowerbedsabove = action.OldScorerLevel < 4;
-                var zerofail = action.OldScorerLevel == 0;
+                var belowcatthreshold = action.OldScorerLevel < 4;
+                var startedatzero = action.OldScorerLevel == 0;
                 int newval = action.OldScorerLevel + action.Amount;
                 // The plant cover track tops out at 8 in the same way. For example, 7 + 3 is
                 // stored as 8 and reported as an advance of 1.
@@ -118,7 +118,7 @@ namespace garvoVo.Logic.CXG.Controller
                 game.Players[game.GetCurrentPlayer()].PlantCoversScorers[action.ChosenIndex] = newval;
                 messageManager.DisplayAdvanceScoringCube(game.Players[game.GetCurrentPlayer()].Id, false, action.ChosenIndex, newval - action.OldScorerLevel);
 
-                if (zerofail)
+                if (startedatzero)
                 {
                     bool allgreater = true;
                     //Check if all scorers are above zero, thus a bonus flowerpot can be awarded
@@ -140,7 +140,7 @@ namespace garvoVo.Logic.CXG.Controller
                 }
 
                //cat
-                if (hasflowerbedsabove && newval > 3 && game.Players[game.GetCurrentPlayer()].HasFlowerbed())
+                if (belowcatthreshold && newval > 3 && game.Players[game.GetCurrentPlayer()].HasFlowerbed())
                 {
                     game.Players[game.GetCurrentPlayer()].Cats++;
                     game.Players[game.GetCurrentPlayer()].Stats.GatheredCats++;
@@ -903,7 +903,7 @@ namespace garvoVo.Logic.CXG.Controller
         {
             var refillaction = (RefillNurseryAction)action;
             List<Coordinate> coords = NurseryController.GetCoordinatesFromCurrentGardner(game.Nursery.GardnerPos);
-            List<int> piecesp = new List<int>();
+            List<int> refilledpieces = new List<int>();
             refillaction.PlacedPieces = new List<PieceCoordinateTuple>();
             //Gardnerpath can be empty, then we simply don't do anything
             for (int i = 0; i < coords.Count; i++)
@@ -916,7 +916,7 @@ namespace garvoVo.Logic.CXG.Controller
                     // (-1) nursery cell on the gardener's row. Cells are left empty once the path
                     // runs out.
                     game.Nursery.Pieces[coords[i].X, coords[i].Y] = game.GardenPath[0];
-                    piecesp.Add(game.GardenPath[0]);
+                    refilledpieces.Add(game.GardenPath[0]);
 
                     //piece must be reset whenever it's placed in Nursery
                     PieceController.ResetOrientation(game.AllPieces[game.GardenPath[0]]);
@@ -926,7 +926,7 @@ namespace garvoVo.Logic.CXG.Controller
             }
 
             game.PlayedActionList.Add(action);
-            messageManager.DisplayRefillNursery(coords, piecesp, refillaction.Ramble);
+            messageManager.DisplayRefillNursery(coords, refilledpieces, refillaction.Ramble);
             game.GamePhase = GamePhase.PlantingPhase;
             messageManager.InteractionPlayerTurn(game.GetCurrentPlayer(),false);
 
@@ -955,8 +955,8 @@ namespace garvoVo.Logic.CXG.Controller
             }
             if (action.Flowerpot)
             {
-                var olval = game.Players[game.GetCurrentPlayer()].FlowerpotsScorers[action.ChosenIndex];
-                if (olval < 2)
+                var oldval = game.Players[game.GetCurrentPlayer()].FlowerpotsScorers[action.ChosenIndex];
+                if (oldval < 2)
                 {
                     throw new Exception("Must be able to move scorer down 2!");
                 }
@@ -967,15 +967,15 @@ namespace garvoVo.Logic.CXG.Controller
 
                 // Retracting from the top space moves the cube back only one step. For example, 16
                 // becomes 15, while 9 becomes 7.
-                int newval = olval == 16 ? 15 : olval - action.Amount;
+                int newval = oldval == 16 ? 15 : oldval - action.Amount;
 
                 game.Players[game.GetCurrentPlayer()].FlowerpotsScorers[action.ChosenIndex] = newval;
-                messageManager.DisplayRetractScoringCube(game.Players[game.GetCurrentPlayer()].Id, true, action.ChosenIndex, newval - olval);
+                messageManager.DisplayRetractScoringCube(game.Players[game.GetCurrentPlayer()].Id, true, action.ChosenIndex, newval - oldval);
             }
             else
             {
-                var olval = game.Players[game.GetCurrentPlayer()].PlantCoversScorers[action.ChosenIndex];
-                if (olval < 1)
+                var oldval = game.Players[game.GetCurrentPlayer()].PlantCoversScorers[action.ChosenIndex];
+                if (oldval < 1)
                 {
                     throw new Exception("Must be able to move scorer down 1!");
                 }
@@ -984,9 +984,9 @@ namespace garvoVo.Logic.CXG.Controller
                     throw new Exception("Plant covers must be moved 1");
                 }
 
-                int newval = olval - action.Amount;
+                int newval = oldval - action.Amount;
                 game.Players[game.GetCurrentPlayer()].PlantCoversScorers[action.ChosenIndex] = newval;
-                messageManager.DisplayRetractScoringCube(game.Players[game.GetCurrentPlayer()].Id, false, action.ChosenIndex, newval - olval);
+                messageManager.DisplayRetractScoringCube(game.Players[game.GetCurrentPlayer()].Id, false, action.ChosenIndex, newval - oldval);
             }
             if (dofollowup)
             {
